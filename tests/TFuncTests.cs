@@ -86,15 +86,19 @@ public class TFuncTests
         Assert.Equal("report.txt", func.GetFileName(@"C:\docs\report.txt"));
         Assert.Equal("report.txt", func.GetFileName("/home/docs/report.txt"));
         Assert.Equal(@"C:\docs", func.GetFolder(@"C:\docs\report.txt"));
+        Assert.Equal("/home/docs", func.GetFolder("/home/docs/report.txt"));
+        Assert.Equal("", func.GetFolder("report.txt"));
         Assert.Equal("txt", func.GetFileExt(@"C:\docs\report.txt"));
         Assert.Equal(@"C:\docs\report.doc", func.ChangeExt(@"C:\docs\report.txt", "doc"));
+        Assert.Equal("report.doc", func.ChangeExt("report.cs", "doc"));
+        Assert.Equal("report.htm", func.ChangeExt("report.html", "htm"));
     }
 
     [Fact]
     public void DispInfoBuildsAlertOrColouredText()
     {
         Assert.Equal(@"<script language='javascript'>alert('it\u0027s \u003cb\u003e')</script>", func.DispInfo("it's <b>", 1, ""));
-        Assert.Equal("<font color='r&#39;ed'>hi</font>", func.DispInfo("hi", 2, "r'ed"));
+        Assert.Equal("<font color='r&#39;ed'>&lt;b&gt;hi</font>", func.DispInfo("<b>hi", 2, "r'ed"));
         Assert.Equal("", func.DispInfo("hi", 3, "red"));
     }
 

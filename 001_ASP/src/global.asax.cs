@@ -36,7 +36,9 @@ public class global_asax : System.Web.HttpApplication
     void Session_Start(object sender, EventArgs e)
     {
         // Code that runs when a new session is started
+        Application.Lock();
         Application["UserOnLine"] = Convert.ToInt32(Application["UserOnLine"]) + 1;
+        Application.UnLock();
 
 
 
@@ -48,7 +50,9 @@ public class global_asax : System.Web.HttpApplication
         // Note: The Session_End event is raised only when the sessionstate mode
         // is set to InProc in the Web.config file. If session mode is set to StateServer 
         // or SQLServer, the event is not raised.
+        Application.Lock();
         Application["UserOnLine"] = Convert.ToInt32(Application["UserOnLine"]) - 1;
+        Application.UnLock();
 
     }
 

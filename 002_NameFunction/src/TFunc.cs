@@ -75,6 +75,8 @@ namespace NameFunction
 
 
             string sBuffersTr = srRead.ReadToEnd().ToLower();
+            srRead.Close();
+            wc.Dispose();
             if (sBuffersTr.Length > 10000)
             {
                 return "该网页的内容已经大于10Ｋ";
@@ -128,7 +130,11 @@ namespace NameFunction
         public string GetFolder(string sFileName)
         {
             int nSlashPos = sFileName.LastIndexOf("\\"); //从文件路径中寻找"\"
-            string sFolder = sFileName.Substring(0, nSlashPos); //得到文件夹
+            if (nSlashPos < 0)
+            {
+                nSlashPos = sFileName.LastIndexOf("/"); //从文件路径中寻找"/"
+            }
+            string sFolder = sFileName.Substring(0, Math.Max(nSlashPos, 0)); //得到文件夹,没有文件夹时为空
             return (sFolder);
         }
         /// <summary>
@@ -151,10 +157,10 @@ namespace NameFunction
         /// <returns>得到新文件名</returns>
         public string ChangeExt(string sFileName, string sDestExt)
         {
-            //思路:一定知道后缀为3个字符长度,那么从最后相减3,得到后缀
+            //思路:得到后缀及其位置,去掉后缀,换上新后缀
             string sExt = GetFileExt(sFileName);
             int nLen = sFileName.LastIndexOf(sExt);
-            sExt = sFileName.Remove(nLen, 3);
+            sExt = sFileName.Remove(nLen, sExt.Length);
             sExt += sDestExt;
             return (sExt);
         }
@@ -176,7 +182,7 @@ namespace NameFunction
                 case 1:
                     return ("<script language='javascript'>alert('" + EncodeJsString(sText) + "')</script>");
                 case 2:
-                    return ("<font color='" + System.Web.HttpUtility.HtmlAttributeEncode(sColor) + "'>" + sText + "</font>");
+                    return ("<font color='" + System.Web.HttpUtility.HtmlAttributeEncode(sColor) + "'>" + System.Web.HttpUtility.HtmlEncode(sText) + "</font>");
                 default:
                     return ("");
             }
