@@ -74,14 +74,14 @@ namespace NameFunction
             }
 
 
-            string sBuffersTr = srRead.ReadToEnd().ToLower();
+            string sBufferStr = srRead.ReadToEnd().ToLower();
             srRead.Close();
             wc.Dispose();
-            if (sBuffersTr.Length > 10000)
+            if (sBufferStr.Length > 10000)
             {
                 return "该网页的内容已经大于10Ｋ";
             }
-            if (sBuffersTr.IndexOf("object") > 0)
+            if (sBufferStr.IndexOf("object") > 0)
             {
                 return "该网页可能函有脚本内容";
             }
@@ -145,8 +145,8 @@ namespace NameFunction
         public string GetFileExt(string sFileName)
         {
             int nSlashPos = sFileName.LastIndexOf("."); //从文件路径中寻找"."
-            string sFolder = sFileName.Substring(nSlashPos + 1, sFileName.Length - nSlashPos - 1); //得到文
-            return (sFolder);
+            string sExt = sFileName.Substring(nSlashPos + 1, sFileName.Length - nSlashPos - 1); //得到文
+            return (sExt);
         }
 
         /// <summary>
@@ -159,8 +159,8 @@ namespace NameFunction
         {
             //思路:得到后缀及其位置,去掉后缀,换上新后缀
             string sExt = GetFileExt(sFileName);
-            int nLen = sFileName.LastIndexOf(sExt);
-            sExt = sFileName.Remove(nLen, sExt.Length);
+            int nExtPos = sFileName.LastIndexOf(sExt);
+            sExt = sFileName.Remove(nExtPos, sExt.Length);
             sExt += sDestExt;
             return (sExt);
         }
