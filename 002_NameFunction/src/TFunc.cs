@@ -16,10 +16,7 @@ namespace NameFunction
         {
             //为我们的测试函数
             //功能:替换字符
-            string sResult = "";
-
-
-            sResult = sText;
+            string sResult = sText;
             if (!string.IsNullOrEmpty(sResult))
             {
                 System.Text.RegularExpressions.Regex R = new System.Text.RegularExpressions.Regex(@"\W");
